@@ -44,7 +44,7 @@ namespace CyteLix.App
    fileDialog.Title = "打开标书项目";
    if (fileDialog.ShowDialog() == DialogResult.OK)
    {
-    string projectPath = fileDialog.FileName;
+    string projectPath = fileDialog.FileName.Replace('/', '\\');
     _mainForm.GetMessenger().Broadcast("正在打开项目文件:" + projectPath + ",请稍候...", MessageType.Simple);
     try
     {

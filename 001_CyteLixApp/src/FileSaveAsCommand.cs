@@ -41,7 +41,7 @@ namespace CyteLix.App
     {
      _mainForm.Refresh();
      // 调用业务逻辑另存项目
-     string projectPath = fileDialog.FileName;
+     string projectPath = fileDialog.FileName.Replace('/', '\\');
      // Example: C:\Bids\New gives folder C:\Bids\New and file New plus ProjectFile.ExtName. With
      // no backslash, LastIndexOf gives -1 and the whole name is used.
      string projExtFileName = projectPath.Substring(projectPath.LastIndexOf("\\")+1) + ProjectFile.ExtName;

@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using CyvaNo.Win32.Ole;
 using System.Windows.Forms;
-using CyvaNo.Win32;
 using System.IO;
 using CyteLix.Objects;
 using CyteLix.Services;

@@ -30,7 +30,7 @@ namespace CyteLix.App
 
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
-				string fileName = dlg.FileName;
+				string fileName = dlg.FileName.Replace('/', '\\');
 				string alias = fileName;
 				// The alias is the bare file name without directory or extension, e.g.
 				// "C:\\bids\\price.v2.doc" gives "price.v2"; only the last dot is cut.

@@ -31,12 +31,12 @@ namespace CyteLix.App
 				BidFileType fileType = pm.GetFileType(fullPath);				
 				switch (fileType)
 				{
-					case BidFileType.WordFile :						
+					case BidFileType.Word :						
 						// Only Word files open in the workspace; Excel and other types are
 						// accepted but do nothing.
 						windowManager.Workspace.WordSheet.LoadDocument(fullPath, true);
 						break;
-					case BidFileType.ExcelFile :
+					case BidFileType.Excel :
 						break;
 					default :
 						break;

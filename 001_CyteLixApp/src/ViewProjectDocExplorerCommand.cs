@@ -1,7 +1,6 @@
 using CyvaNo.Command;
 using CyvaNo.SystemTracer;
 using CyvaNo.CommonCtrl.Controls;
-using CyvaNo.CustomUI.BarUtility;
 using System.ComponentModel;
 
 namespace CyteLix.App

@@ -1,6 +1,5 @@
 using CyvaNo.Command;
 using CyvaNo.SystemTracer;
-using CyvaNo.CustomUI.BarUtility;
 using CyvaNo.CustomUI;
 using System.ComponentModel;
 

@@ -104,7 +104,7 @@ namespace CyteLix.Services
 	
 			// Rejects XML that loads but is not a project file; read failures throw from Open
 			// instead of reaching this branch.
-			if( pfile!= null && pfile.FileType == XmlFileType.ProjectFile)
+			if( pfile!= null && pfile.FileType == XmlFileType.BidProject)
 			{
 				// Example: "D:\\Bids\\a.xml" gives name "a.xml" and working directory "D:\\Bids".
 				// With no backslash the next Substring(0, -1) throws.
@@ -151,7 +151,7 @@ namespace CyteLix.Services
 			newRow["父序号"] = 5;
 			newRow["图标号"] = 2;
 			newRow["名称"] = modifyName;
-			newRow["文件类型"] = XmlFileType.ProjectFile.ToString();
+			newRow["文件类型"] = XmlFileType.BidProject.ToString();
 			newRow["相对路径"] = relativePath;
 			newRow["说明"] = modifyName;
 			tFile.Tables["模板"].Rows.Add(newRow);
@@ -174,10 +174,10 @@ namespace CyteLix.Services
 			// check.
 			switch(t)
 			{
-				case BidFileType.WordFile:
+				case BidFileType.Word:
 					fileOperator = new WordFileOperator(path);
 					break;
-				case BidFileType.ExcelFile:
+				case BidFileType.Excel:
 					fileOperator = null;
 					break;
 				default:
@@ -297,7 +297,7 @@ namespace CyteLix.Services
 			// The trailing separator keeps "C:\\work" from matching "C:\\work2\\x". GetFullPath
 			// resolves "..", and baseDir itself returns false because it lacks the separator. An
 			// empty baseDir means the current directory.
-			string root = Path.GetFullPath(baseDir.Length == 0 ? "." : baseDir).TrimEnd('\\', '/') + "\\";
+			string root = Path.GetFullPath(baseDir.Length == 0 ? "." : baseDir).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
 			string full = Path.GetFullPath(path);
 			return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
 		}
@@ -402,22 +402,22 @@ namespace CyteLix.Services
 			if (fileName.LastIndexOf(".") != -1)
 			{
 				// Lower-cased, so ".DOC" matches. Only .doc and .xls are known, so ".docx" is
-				// Unknown and Folder is never returned.
+				// None and Folder is never returned.
 				extension = fileName.Substring(fileName.LastIndexOf(".")).ToLower();
 			}
 
 			// Choose File Type Output
 			if (extension == ".doc")
 			{
-				fileType = BidFileType.WordFile;
+				fileType = BidFileType.Word;
 			}
 			else if (extension == ".xls")
 			{
-				fileType = BidFileType.ExcelFile;
+				fileType = BidFileType.Excel;
 			}
 			else
 			{
-				fileType = BidFileType.Unknown;
+				fileType = BidFileType.None;
 			}
 
 			return fileType;
@@ -485,7 +485,7 @@ namespace CyteLix.Services
 				string fullPath = GetFullPath(project, guid);
 				BidFileType fileType = GetFileType(fullPath);
 				// all the document type
-				if (fileType != BidFileType.Folder && fileType != BidFileType.Unknown)
+				if (fileType != BidFileType.Folder && fileType != BidFileType.None)
 				{
 					childGuids.Add(fullPath);
 				}
@@ -527,7 +527,7 @@ namespace CyteLix.Services
 				string fullPath = GetFullPath(project, guid);
 				BidFileType fileType = GetFileType(fullPath);
 				// all the document type
-				if (fileType != BidFileType.Folder && fileType != BidFileType.Unknown)
+				if (fileType != BidFileType.Folder && fileType != BidFileType.None)
 				{
 					// Same walk as GetChildFiles, but collects guids instead of paths.
 					childGuids.Add(guid);

@@ -14,22 +14,22 @@ namespace CyvaNo.OfficeServices
 		private const string CODE_SOURCE="CyvaNo.Office.WordServices.ApplicationAgent:";
 		private BasicWordServices _bw=new BasicWordServices ();
 		/// <summary>
-		/// Nothing in this class assigns this field, so while it stays null every call that needs
-		/// it reports an error or returns an empty result.
+		/// The Word instance made by the constructor; it is null again once Word has quit.
 		/// </summary>
 		private Word.ApplicationClass _app=null;
 		/// <summary>
 		/// A place holder for storing lasterror happened in the
 		/// current object
 		/// </summary>
-		protected ErrorTracer _lastError=new ErrorTracer ();
+		protected ErrorObject _lastError=new ErrorObject ();
 		/// <summary>
 		/// Constructor
 		/// </summary>
 		public ApplicationAgent()
 		{
+			_app=new Word.ApplicationClass ();
 		}
-		public ErrorTracer GetLastError()
+		public ErrorObject GetLastError()
 		{
 			return _lastError;
 		}
@@ -117,9 +117,7 @@ namespace CyvaNo.OfficeServices
 			{
 				_lastError.Reset();
 				_lastError.Message ="The Word Application instance can not be null and the document name is needed";
-				// The error source names ReplaceDocumentByName even though the failure comes from
-				// this method.
-				_lastError.Source =CODE_SOURCE+"ReplaceDocumentByName()";
+				_lastError.Source =CODE_SOURCE+"SelectDocumentByName()";
 				return false;
 			}
 			foreach(Word.Document doc in _app.Documents)
@@ -285,9 +283,7 @@ namespace CyvaNo.OfficeServices
 			}
 			_lastError.Reset();
 			_lastError.Message ="Can not find the document named "+docName;
-			// The error source names SaveDocumentByName even though the failure comes from this
-			// method.
-			_lastError.Source =CODE_SOURCE+"SaveDocumentByName()";
+			_lastError.Source =CODE_SOURCE+"CloseDocumentByName()";
 			return false;
 		}
 		public bool CopyDocumentToClipBoardByName(string docName)

@@ -9,11 +9,11 @@ namespace CyvaNo.OfficeServices
 	/// </summary>
 	public class BasicWordServices
 	{
-		protected ErrorTracer _lastError=new ErrorTracer ();
+		protected ErrorObject _lastError=new ErrorObject ();
 		public BasicWordServices()
 		{
 		}
-		public ErrorTracer GetLastError()
+		public ErrorObject GetLastError()
 		{
 			return _lastError;
 		}

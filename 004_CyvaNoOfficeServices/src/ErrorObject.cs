@@ -82,6 +82,17 @@ namespace CyvaNo.OfficeServices
 			}
 		}
 		/// <summary>
+		/// Take the members of another error object,
+		/// so that its error is reported from here
+		/// </summary>
+		/// <param name="error"></param>
+		public void Copy(ErrorObject error)
+		{
+			_message=error.Message;
+			_source=error.Source;
+			_e=error.InnerException;
+		}
+		/// <summary>
 		/// Set all members of the ErrorObject after 
 		/// creating the object
 		/// </summary>

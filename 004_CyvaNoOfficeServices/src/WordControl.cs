@@ -154,7 +154,7 @@ namespace CyvaNo.OfficeServices
 		/// <summary>
 		/// Last error hold from Word componnet's Word services
 		/// </summary>
-		protected ErrorTracer _lastError=new ErrorTracer ();
+		protected ErrorObject _lastError=new ErrorObject ();
 		/// <summary>
 		/// Get the Word account control's X coordinate
 		/// </summary>
@@ -248,7 +248,7 @@ namespace CyvaNo.OfficeServices
 		/// Get last error object
 		/// </summary>
 		/// <returns></returns>
-		public ErrorTracer GetLastError()
+		public ErrorObject GetLastError()
 		{
 			return _lastError;
 		}
@@ -442,14 +442,57 @@ namespace CyvaNo.OfficeServices
 			IsInnerOperation=false;
 			return retVal;
 		}
+		/// <summary>
+		/// Position of the string in the loaded document, -1 if it is not there
+		/// </summary>
+		public int FindString(string s)
+		{
+			return _bw.FindString (_app,s,0);
+		}
+		/// <summary>
+		/// Replace every match in the loaded document
+		/// </summary>
+		public bool ReplaceDocumentText(string search,string replaceMent,bool matchCase,bool matchWholeWord)
+		{
+			if(_document==null)
+				return false;
+			return _bw.Replace (_app,search,replaceMent,matchCase,matchWholeWord);
+		}
+		/// <summary>
+		/// The texts between the marks in the loaded document, each once, in the
+		/// order they are first found
+		/// </summary>
+		public System.Collections.ArrayList GetDocumentTexts(string startMark,string endMark)
+		{
+			System.Collections.ArrayList list =new System.Collections.ArrayList ();
+			if(_document==null)
+				return list;
+			((Word._Document)_document).Select ();
+			// An empty field ends the scan, as ApplicationAgent reads the fields.
+			int start=0,stop=1;
+			while(stop>0)
+			{
+				start=_bw.FindString (_app,startMark,start );
+				if(start==-1)
+					break;
+				stop=_bw.FindString (_app,endMark,start+startMark.Length);
+				if(stop==-1 || stop<=start+startMark.Length)
+					break;
+				_app.Selection .SetRange(start+startMark.Length,stop);
+				string field =_app.Selection.Text ;
+				if(!list.Contains(field))
+					list.Add (field);
+				start=stop+endMark.Length;
+			}
+			return list;
+		}
 		public void RestoreWordCommandBars()
 		{
 			try
 			{
 				int number=_app.ActiveWindow.Application.CommandBars.Count;
-				// Starts at index 0 although the collection's items are numbered from 1, so the
-				// first call fails and is skipped and the last bar is never reached.
-				for(int i=0;i<number;i++)
+				// The collection's items are numbered from 1.
+				for(int i=1;i<=number;i++)
 				{
 					try
 					{
@@ -471,7 +514,7 @@ namespace CyvaNo.OfficeServices
 			{
 				_app.Activate();
 				int number=_app.ActiveWindow.Application.CommandBars.Count;
-				for(int i=0;i<number;i++)
+				for(int i=1;i<=number;i++)
 				{
 					try
 					{

@@ -50,7 +50,9 @@ namespace CyvaNo.Security.Register.Client
         protected String GetInstallSerialNumber()
         {
             String winsys = Environment.SystemDirectory;
-            return GetVolumeSerialNumber( winsys.Substring(0, 3) );
+            if (winsys == String.Empty)
+                winsys = AppDomain.CurrentDomain.BaseDirectory;
+            return GetVolumeSerialNumber( System.IO.Path.GetPathRoot(winsys) );
         }
 
 
