@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CyteLix.App;
@@ -46,6 +48,25 @@ namespace CyteLix.Tests
 		}
 
 		/// <summary>
+		/// File > New answered with that name in a new folder; the project's folder.
+		/// </summary>
+		public static string NewProject(MainForm mainForm, string name)
+		{
+			string location = Folders.NewTemp();
+			AnswerForm("NewProjectForm", "_btnOK", "_txtName", name, "_txtLocation", location);
+			mainForm.CommandManager.FileNew.Command.Execute();
+			return location + "/" + name;
+		}
+
+		/// <summary>
+		/// The document tree of the main window.
+		/// </summary>
+		public static TreeView Tree(MainForm mainForm)
+		{
+			return Find<TreeView>(mainForm.WindowManager.ProjectDocExplorer, "treeView");
+		}
+
+		/// <summary>
 		/// When a visible form of that type (a MessageBox: "MessageBoxForm") comes up, answer it.
 		/// </summary>
 		public static void Answer(string formType, Action<Form> answer)
@@ -54,7 +75,7 @@ namespace CyteLix.Tests
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				foreach (Form form in Application.OpenForms)
+				foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
 				{
 					if (form.Visible && form.GetType().Name == formType)
 					{
@@ -69,33 +90,49 @@ namespace CyteLix.Tests
 		}
 
 		/// <summary>
-		/// Answers the next message box with that button; its caption goes into captions.
+		/// Answers the next message box with that result; its caption goes into captions.
 		/// </summary>
-		public static void AnswerMessageBox(DialogResult result, System.Collections.Generic.List<string> captions)
+		public static void AnswerMessageBox(DialogResult result, List<string> captions)
 		{
 			Answer("MessageBoxForm", delegate(Form box)
 			{
 				if (captions != null)
 					captions.Add(box.Text);
-				Click(box, result);
+				box.DialogResult = result;
 			});
 		}
 
 		/// <summary>
-		/// Clicks the button of that result in the form.
+		/// Answers the next file dialog with that file: typed as its file name, then Open or Save.
 		/// </summary>
-		public static void Click(Form form, DialogResult result)
+		public static void AnswerFileDialog(string fileName)
 		{
-			foreach (Control control in All(form))
+			Answer("DialogForm", delegate(Form dialog)
 			{
-				Button button = control as Button;
-				if (button != null && button.DialogResult == result)
+				foreach (Control control in All(dialog))
 				{
-					button.PerformClick();
-					return;
+					ComboBox box = control as ComboBox;
+					if (box != null && box.DropDownStyle != ComboBoxStyle.DropDownList)
+						box.Text = fileName;
 				}
-			}
-			form.DialogResult = result;
+				foreach (Control control in All(dialog))
+					if (control is Button && (control.Text == "Open" || control.Text == "Save"))
+						((Button)control).PerformClick();
+			});
+		}
+
+		/// <summary>
+		/// Answers the next form of that type: the text boxes named get their text, then the
+		/// button named is clicked.
+		/// </summary>
+		public static void AnswerForm(string formType, string button, params string[] nameAndText)
+		{
+			Answer(formType, delegate(Form form)
+			{
+				for (int i = 0; i < nameAndText.Length; i += 2)
+					Find<Control>(form, nameAndText[i]).Text = nameAndText[i + 1];
+				Find<Button>(form, button).PerformClick();
+			});
 		}
 
 		/// <summary>
@@ -106,7 +143,7 @@ namespace CyteLix.Tests
 			return (T)parent.Controls.Find(name, true)[0];
 		}
 
-		private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+		private static IEnumerable<Control> All(Control parent)
 		{
 			foreach (Control child in parent.Controls)
 			{
