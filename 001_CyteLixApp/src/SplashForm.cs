@@ -79,6 +79,7 @@ namespace CyteLix.App
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "星河标书制作系统";
+			this.TopMost = true;
 			this.ResumeLayout(false);
 
 		}
