@@ -327,33 +327,9 @@ namespace CyvaNo.OfficeServices
 			foreach(Word.Document doc in _app.Documents)
 			{
 				((Word._Document)doc).Select ();
-				// stop starts at 1 so that the loop runs at least once; it ends when a marker is
-				// missing or a field is empty.
-				int start=0,stop=1;
-				while(stop>0)
-				{
-					start=_bw.FindString (_app,startMark,start );
-					// Can not find the string,we will
-					// break the search process
-					if(start==-1)
-						break;
-
-					// The end marker is searched for only after the start marker, so a field holds
-					// the text between them without the markers, for example "[x]" gives "x".
-					stop=_bw.FindString (_app,endMark,start+startMark.Length);
-					// An empty field ends the scan of this document rather than being skipped, so
-					// fields after it are not read.
-					if(stop==-1 || stop<=start+startMark.Length)
-						break;
-					_app.Selection .SetRange(start+startMark.Length,stop);
-					string field =_app.Selection.Text ;						
-					// Duplicate field names across all documents are kept only once, in the order
-					// they are first found.
-					if(!list.Contains(field))
-						list.Add (field);
-					// The search goes on after the end marker, so markers never overlap.
-					start=stop+endMark.Length;
-				}
+				// Duplicate field names across all documents are kept only once, in the order
+				// they are first found.
+				_bw.AddInformationFields (_app,startMark,endMark,list);
 			}
 			return list;
 		}
@@ -374,24 +350,7 @@ namespace CyvaNo.OfficeServices
 				{
 					System.Collections.ArrayList list =new System.Collections.ArrayList ();
 					((Word._Document)doc).Select ();
-					int start=0,stop=1;
-					while(stop>0)
-					{
-						start=_bw.FindString (_app,startMark,start );
-						// Can not find the string,we will
-						// break the search process
-						if(start==-1)
-							break;
-
-						stop=_bw.FindString (_app,endMark,start+startMark.Length);
-						if(stop==-1 || stop<=start+startMark.Length)
-							break;
-						_app.Selection .SetRange(start+startMark.Length,stop);
-						string field =_app.Selection.Text ;						
-						if(!list.Contains(field))
-							list.Add (field);
-						start=stop+endMark.Length;
-					}
+					_bw.AddInformationFields (_app,startMark,endMark,list);
 					return list;
 				}
 			}

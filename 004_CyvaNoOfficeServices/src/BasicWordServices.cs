@@ -111,6 +111,38 @@ namespace CyvaNo.OfficeServices
 			}
 			return -1;
 		}
+		/// <summary>
+		/// Add the texts between the marks in the selected document to the list,
+		/// each once, in the order they are first found
+		/// </summary>
+		public void AddInformationFields(Word.Application app,string startMark,string endMark,System.Collections.ArrayList list)
+		{
+			// stop starts at 1 so that the loop runs at least once; it ends when a marker is
+			// missing or a field is empty.
+			int start=0,stop=1;
+			while(stop>0)
+			{
+				start=FindString (app,startMark,start );
+				// Can not find the string,we will
+				// break the search process
+				if(start==-1)
+					break;
+
+				// The end marker is searched for only after the start marker, so a field holds
+				// the text between them without the markers, for example "[x]" gives "x".
+				stop=FindString (app,endMark,start+startMark.Length);
+				// An empty field ends the scan of this document rather than being skipped, so
+				// fields after it are not read.
+				if(stop==-1 || stop<=start+startMark.Length)
+					break;
+				((Word._Application)app).Selection .SetRange(start+startMark.Length,stop);
+				string field =((Word._Application)app).Selection.Text ;
+				if(!list.Contains(field))
+					list.Add (field);
+				// The search goes on after the end marker, so markers never overlap.
+				start=stop+endMark.Length;
+			}
+		}
 		public Word.Document NewDocument(Word._Application app)
 		{
 			Word.Document doc=null;

@@ -468,22 +468,7 @@ namespace CyvaNo.OfficeServices
 			if(_document==null)
 				return list;
 			((Word._Document)_document).Select ();
-			// An empty field ends the scan, as ApplicationAgent reads the fields.
-			int start=0,stop=1;
-			while(stop>0)
-			{
-				start=_bw.FindString (_app,startMark,start );
-				if(start==-1)
-					break;
-				stop=_bw.FindString (_app,endMark,start+startMark.Length);
-				if(stop==-1 || stop<=start+startMark.Length)
-					break;
-				_app.Selection .SetRange(start+startMark.Length,stop);
-				string field =_app.Selection.Text ;
-				if(!list.Contains(field))
-					list.Add (field);
-				start=stop+endMark.Length;
-			}
+			_bw.AddInformationFields (_app,startMark,endMark,list);
 			return list;
 		}
 		public void RestoreWordCommandBars()
