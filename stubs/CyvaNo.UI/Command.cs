@@ -165,11 +165,6 @@ namespace CyvaNo.Command
 			if (Changed != null)
 				Changed(this, EventArgs.Empty);
 		}
-
-		public Commander this[int index]
-		{
-			get { return (Commander)List[index]; }
-		}
 	}
 
 	/// <summary>
