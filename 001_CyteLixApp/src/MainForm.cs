@@ -267,15 +267,16 @@ namespace CyteLix.App
 
 		private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// The close command runs only when a project is open. The word sheet is disposed in
-			// either case.
+			// The close command runs only when a project is open. The word sheet is disposed
+			// only when the close goes on.
 			if ( this._theProject != null )
 			{
 				Command command = new FileCloseCommand ( this , e );
 				command.Execute ();
 			}
 
-			this._windowManager.Workspace.WordSheet.Dispose ();
+			if ( !e.Cancel )
+				this._windowManager.Workspace.WordSheet.Dispose ();
 		}
 	}
 }
