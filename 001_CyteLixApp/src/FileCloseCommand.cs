@@ -74,12 +74,16 @@ namespace CyteLix.App
    cmdManager.EditPaste.Command  = null;
    cmdManager.EditDelete.Command = null;
    cmdManager.EditRename.Command = null;
+   cmdManager.EditFind.Command = null;
+   cmdManager.EditMoveSelectionUp.Command = null;
+   cmdManager.EditMoveSelectionDown.Command = null;
    cmdManager.ViewOpen.Command  = null;
    cmdManager.ProjectAddNewFile.Command = null;
    cmdManager.ProjectAddExistingFile.Command = null;
    cmdManager.ProjectAddNewFolder.Command = null;
    cmdManager.BuildSetTexts.Command = null;
    cmdManager.BuildGetTexts.Command = null;
+   cmdManager.BuildClearMarks.Command = null;
    cmdManager.Refresh();
   }
   #endregion
