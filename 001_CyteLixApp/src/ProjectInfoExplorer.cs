@@ -44,6 +44,10 @@ namespace CyteLix.App
 				_infoTable.RowChanged -= new DataRowChangeEventHandler(InfoTable_RowChanged);
 			}
 			_infoTable = table;
+			// 没有工程信息表时表格不可用，也不留焦点：Mono 的 DataGrid 失去焦点时要用它的表
+			_dataGrid.Enabled = table != null;
+			if (table == null && ActiveControl != null)
+				FindForm().SelectNextControl(_dataGrid, true, true, true, true);
 			_dataGrid.TableStyles.Clear();
 			if (table != null)
 			{
@@ -112,6 +116,7 @@ namespace CyteLix.App
 			this._dataGrid.CaptionText = "工程信息";
 			this._dataGrid.DataMember = "";
 			this._dataGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+			this._dataGrid.Enabled = false;
 			this._dataGrid.Name = "_dataGrid";
 			this._dataGrid.RowHeadersVisible = false;
 			// 
