@@ -296,9 +296,10 @@ namespace CyteLix.Services
 
 			// The trailing separator keeps "C:\\work" from matching "C:\\work2\\x". GetFullPath
 			// resolves "..", and baseDir itself returns false because it lacks the separator. An
-			// empty baseDir means the current directory.
-			string root = Path.GetFullPath(baseDir.Length == 0 ? "." : baseDir).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
-			string full = Path.GetFullPath(path);
+			// empty baseDir means the current directory. "\\" is made the machine's separator first,
+			// so relative paths resolve under Mono too.
+			string root = Path.GetFullPath((baseDir.Length == 0 ? "." : baseDir).Replace('\\', Path.DirectorySeparatorChar)).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+			string full = Path.GetFullPath(path.Replace('\\', Path.DirectorySeparatorChar));
 			return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
 		}
 		#endregion
@@ -740,9 +741,9 @@ namespace CyteLix.Services
 			// Variable Declare
 			string oldFullPath = this.GetFullPath(project, guid);
 			string newFullPath = oldFullPath;
-			// The old extension is kept, so newName is given without one: "Sec\\a.doc" renamed to
-			// "b" becomes "Sec\\b.doc".
-			string oldExtension = oldFullPath;
+			// The old extension, taken from the file or folder name only, is kept, so newName is
+			// given without one: "Sec\\a.doc" renamed to "b" becomes "Sec\\b.doc".
+			string oldExtension = oldFullPath.Substring(oldFullPath.LastIndexOf("\\") + 1);
 
 			// Get the file directory path , then combine new filename
 			if (newFullPath.LastIndexOf("\\") != -1)
