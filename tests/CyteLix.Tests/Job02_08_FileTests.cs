@@ -112,11 +112,17 @@ namespace CyteLix.Tests
 				close.Execute();
 				Assert.NotNull(mainForm.TheProject);
 
+				Ui.Tree(mainForm).SelectedNode = Ui.Tree(mainForm).Nodes[0].Nodes[1];
 				Ui.AnswerMessageBox(DialogResult.No, captions);
 				close.Execute();
 				Assert.Null(mainForm.TheProject);
 				Assert.Empty(Ui.Tree(mainForm).Nodes);
-				Assert.Null(mainForm.CommandManager.FileClose.Command);
+				CommandManager commands = mainForm.CommandManager;
+				Assert.Null(commands.FileClose.Command);
+				Assert.Null(commands.EditMoveSelectionUp.Command);
+				Assert.Null(commands.EditMoveSelectionDown.Command);
+				Assert.Null(commands.EditFind.Command);
+				Assert.Null(commands.BuildClearMarks.Command);
 				Assert.IsType<System.DBNull>(SavedInfo(dir + "/关闭.bbp"));
 
 				dir = Ui.NewProject(mainForm, "保存");
@@ -207,6 +213,10 @@ namespace CyteLix.Tests
 				mainForm.Close();
 				Assert.True(mainForm.Visible);
 				Assert.NotNull(mainForm.TheProject);
+				// Word is still there: a document loads into the workspace.
+				Ui.Tree(mainForm).SelectedNode = Ui.Tree(mainForm).Nodes[0].Nodes[1];
+				mainForm.CommandManager.ViewOpen.Command.Execute();
+				Assert.Equal(0, mainForm.WindowManager.Workspace.WordSheet.FindString("{工程名称}"));
 
 				Ui.AnswerMessageBox(DialogResult.No, null);
 				mainForm.CommandManager.FileExit.Command.Execute();

@@ -12,6 +12,15 @@ namespace CyteLix.Tests
 	/// </summary>
 	public class Job16_19_ViewTests
 	{
+		/// <summary>
+		/// The document tab, then a click in its tree: the focus leaves the info grid.
+		/// </summary>
+		private static void LeaveForTheTree(MainForm mainForm)
+		{
+			mainForm.CommandManager.ViewProjectDocExplorer.Command.Execute();
+			Ui.Tree(mainForm).Focus();
+		}
+
 		[Fact]
 		public void Job16_OpenDocumentLoadsItIntoTheWorkspace()
 		{
@@ -68,6 +77,10 @@ namespace CyteLix.Tests
 				MainForm mainForm = Ui.Start(Folders.NewAppRoot());
 				DataGrid grid = Ui.Find<DataGrid>(mainForm.WindowManager.ProjectInfoExplorer, "_dataGrid");
 				Assert.Null(grid.DataSource);
+				// Without its table the grid takes no focus, so leaving it does not throw under Mono.
+				mainForm.CommandManager.ViewProjectInfoExplorer.Command.Execute();
+				grid.Focus();
+				LeaveForTheTree(mainForm);
 				Ui.NewProject(mainForm, "信息");
 				DataTable info = mainForm.TheProject.ProjectFile.Tables[ProjectInfoTable.TABLE_NAME];
 				Assert.Same(info, grid.DataSource);
@@ -75,6 +88,7 @@ namespace CyteLix.Tests
 				Assert.Null(mainForm.CommandManager.FileSave.Command);
 
 				mainForm.CommandManager.ViewProjectInfoExplorer.Command.Execute();
+				grid.Focus();
 				grid.CurrentCell = new DataGridCell(0, 1);
 				grid[0, 1] = "城南小学";
 				grid.CurrentCell = new DataGridCell(1, 1);
@@ -86,6 +100,7 @@ namespace CyteLix.Tests
 				Assert.Null(mainForm.CommandManager.FileSave.Command);
 				mainForm.CommandManager.FileClose.Command.Execute();
 				Assert.Null(grid.DataSource);
+				LeaveForTheTree(mainForm);
 				mainForm.Dispose();
 			});
 		}

@@ -33,7 +33,11 @@ namespace CyteLix.Tests
 		[Fact]
 		public void CreatedProjectGivesNamesPathsGuidsAndChildFiles()
 		{
-			Project project = Folders.NewProject("城南小学");
+			// As the README: from the program's folder, with the template's relative path.
+			string current = Directory.GetCurrentDirectory();
+			Directory.SetCurrentDirectory(Folders.Output);
+			Project project = _pm.Create(Folders.NewTemp() + "\\城南小学", "城南小学.bbp", @"Templates\标准标书\标准标书.bbp");
+			Directory.SetCurrentDirectory(current);
 			string dir = project.WorkingDirectory;
 			Assert.True(File.Exists(dir + "\\城南小学.bbp"));
 			Assert.True(File.Exists(dir + "\\商务标\\投标函.doc"));
@@ -82,7 +86,8 @@ namespace CyteLix.Tests
 		[Fact]
 		public void FolderAndDocumentEditsFollowOnDiskAndInTheTable()
 		{
-			Project project = Folders.NewProject("编辑");
+			// Under a folder whose name holds a dot.
+			Project project = _pm.Create(Folders.NewTemp() + "\\x.1\\编辑", "编辑.bbp", Folders.TemplateProject(Folders.Output));
 			string dir = project.WorkingDirectory;
 			string blank = Folders.Output + "\\Templates\\Files\\空白文档.doc";
 
