@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using CyvaNo.Security;
 using CyvaNo.Security.FileServices;
@@ -51,8 +52,27 @@ namespace CyteLix.Tests
 			crypto.EncodeFile(path, KEY, IV, HS);
 			Assert.NotEqual("工程信息\n第二行", File.ReadAllText(path));
 			Assert.True((File.GetAttributes(path) & FileAttributes.ReadOnly) != 0);
+			string encoded = File.ReadAllText(path);
+			// A wrong key leaves the file as it was, and says so.
+			Assert.ThrowsAny<Exception>(() => crypto.DecodeFile(path, "other", IV, HS));
+			Assert.Equal(encoded, File.ReadAllText(path));
+			Assert.True((File.GetAttributes(path) & FileAttributes.ReadOnly) != 0);
 			crypto.DecodeFile(path, KEY, IV, HS);
 			Assert.Equal("工程信息\n第二行", File.ReadAllText(path));
+		}
+
+		[Fact]
+		public void Job34_EncodeAccessDataClearsTheHeader()
+		{
+			string path = Path.Combine(Folders.NewTemp(), "data.mdb");
+			byte[] data = new byte[100];
+			for (int i = 0; i < data.Length; i++) data[i] = 0x41;
+			File.WriteAllBytes(path, data);
+
+			new FileCrypto().EncodeAccessData(path, KEY, IV, HS);
+			byte[] written = File.ReadAllBytes(path);
+			Assert.Equal(new byte[80], written.Take(80).ToArray());
+			Assert.Equal(data.Skip(80), written.Skip(80));
 		}
 
 		[Fact]

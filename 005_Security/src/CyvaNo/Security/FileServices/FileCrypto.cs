@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Security;
+using System.Security.Cryptography;
 
 
 namespace CyvaNo.Security.FileServices
@@ -19,7 +20,7 @@ namespace CyvaNo.Security.FileServices
 
         public void EncodeAccessData(String path, String key, String iv, String hs)
         {
-            if (key != null || iv != null || hs != null)
+            if (key == null || iv == null || hs == null)
                 return;
 
             FileStream accessFile = new FileStream(path, FileMode.Open, FileAccess.ReadWrite);
@@ -32,10 +33,10 @@ namespace CyvaNo.Security.FileServices
 
         public void DecodeAccessData(String path, String key, String iv, String hs)
         {
-            FileStream accessFile = new FileStream(path, FileMode.Open, FileAccess.Write);
             String d = Decode(ACCESS_HEAD, key, iv, hs);
 
             byte[] b = Convert.FromBase64String(d);
+            FileStream accessFile = new FileStream(path, FileMode.Open, FileAccess.Write);
 
             accessFile.Position = 0;
             accessFile.Write(b, 0, b.Length);
@@ -81,6 +82,12 @@ namespace CyvaNo.Security.FileServices
 
             //파일을 복호화하여 원래의 파일에 쓴다.
             String s1 = Decode(encoding, key, iv, hs);
+            if (s1 == null)
+            {
+                //복호화할 수 없으면 원래의 파일을 그대로 둔다.
+                File.SetAttributes(path, attr);
+                throw new CryptographicException();
+            }
             StreamWriter writer = new StreamWriter(path, false);
             writer.Write(s1);
             writer.Close();
