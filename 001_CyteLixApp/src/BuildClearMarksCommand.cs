@@ -56,7 +56,11 @@ namespace CyteLix.App
      DialogResult result = MessageBox.Show(_mainForm,
       "清除文档中的信息标签后，相关的文档将不再支持信息检索和写入功能，直到再手动加入标签。建议到完成全部工作后再执行该命令。是否要继续？", "清除多个文档的信息标签",
       MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
-     if (result == DialogResult.No) return;
+     if (result == DialogResult.No)
+     {
+      _mainForm.GetMessenger().Broadcast("就绪", MessageType.Simple);
+      return;
+     }
     }
     // The replacements act on the workspace Word sheet, so each document is opened into it before
     // its braces are removed.

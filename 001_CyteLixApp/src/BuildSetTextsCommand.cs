@@ -71,7 +71,11 @@ namespace CyteLix.App
      DialogResult result = MessageBox.Show(_mainForm,
 			  "将要对" + test + "个文档进行信息写入，可能要花费较长的时间。是否要继续？", "检索文档信息",
       MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
-     if (result == DialogResult.No) return;
+     if (result == DialogResult.No)
+     {
+      _mainForm.GetMessenger().Broadcast("就绪", MessageType.Simple);
+      return;
+     }
     }
     foreach (string strGuid in child)
     {

@@ -66,6 +66,7 @@ namespace CyteLix.App
       new FileSaveAsTemplateCommand(_mainForm);
      cmdManager.Refresh();
     }
+    dlgNew.Dispose();
    }
    catch (System.Exception e)
    {

@@ -76,6 +76,7 @@ namespace CyteLix.App
     // Ready is broadcast after success or failure, but only when a file was chosen.
     _mainForm.GetMessenger().Broadcast("就绪", MessageType.Simple);
    }
+   fileDialog.Dispose();
   }
   #endregion
 

@@ -45,7 +45,10 @@ namespace CyteLix.App
      // Example: C:\Bids\New gives folder C:\Bids\New and file New plus ProjectFile.ExtName. With
      // no backslash, LastIndexOf gives -1 and the whole name is used.
      string projExtFileName = projectPath.Substring(projectPath.LastIndexOf("\\")+1) + ProjectFile.ExtName;
-     // The current project file serves as the template, so a new project is built from it.
+     // The current project file serves as the template, so a new project is built from it; unsaved
+     // changes are saved into it first.
+     if (_mainForm.TheProject.IsChanged)
+      new FileSaveCommand(_mainForm).Execute();
      string templateName = _mainForm.TheProject.WorkingDirectory + "\\" + _mainForm.TheProject.ProjectFileName;
      ProjectManager projManager = new ProjectManager();
      _mainForm.TheProject = projManager.Create(projectPath, projExtFileName, templateName);
@@ -68,6 +71,7 @@ namespace CyteLix.App
      TracerLog.WriteError(this.GetType().FullName + " " + e.Message);
     }
    }
+   fileDialog.Dispose();
   }
   #endregion
 

@@ -50,6 +50,7 @@ namespace CyteLix.App
    catch (System.Exception e)
    {
     TracerLog.WriteError(this.GetType().FullName + " " + e.Message);
+    MessageBox.Show(_mainForm, "项目保存失败：" + e.Message, "保存项目", MessageBoxButtons.OK, MessageBoxIcon.Error);
    }
   }
   #endregion

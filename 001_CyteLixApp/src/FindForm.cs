@@ -555,10 +555,14 @@ namespace CyteLix.App
 				Command cmd=new ViewOpenCommand(this._mainForm,guid);
 				cmd.Execute();
 			
-				// The cell changes to done only when ReplaceDocumentText returns true.
+				// The cell changes to done only when ReplaceDocumentText returns true, else to not replaced.
 				if(this._wm.Workspace.WordSheet.ReplaceDocumentText(s,r,this._chkMatchCase.Checked,this._chkMatchWholeWord.Checked))
 				{
 					item.SubItems[2].Text="替换完成";
+				}
+				else
+				{
+					item.SubItems[2].Text="未替换";
 				}
 
 				this._lvResult.Refresh();

@@ -25,6 +25,7 @@ namespace CyteLix.App
    // The key is checked each time, so the dialog reflects a key stored earlier in this session.
    aboutForm.Registered = _mainForm.ValidateKey();
    aboutForm.ShowDialog(_mainForm);
+   aboutForm.Dispose();
   }
   #endregion
 

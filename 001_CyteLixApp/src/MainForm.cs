@@ -259,9 +259,12 @@ namespace CyteLix.App
 			int yIndent = r.Y + 3;
 			if (panel != null)
 			{
-				g.FillRectangle(new SolidBrush(panel.BackColor),sbdevent.Bounds);
+				SolidBrush backBrush = new SolidBrush(panel.BackColor), foreBrush = new SolidBrush(panel.ForeColor);
+				g.FillRectangle(backBrush,sbdevent.Bounds);
 				ControlPaint.DrawBorder(g,r,Color.Gray, ButtonBorderStyle.Solid);
-				g.DrawString(panel.Text, sbdevent.Font, new SolidBrush(panel.ForeColor),xIndent,yIndent);	
+				g.DrawString(panel.Text, sbdevent.Font, foreBrush,xIndent,yIndent);	
+				backBrush.Dispose();
+				foreBrush.Dispose();
 			}
 		}
 

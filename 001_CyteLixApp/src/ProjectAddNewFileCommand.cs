@@ -41,6 +41,7 @@ namespace CyteLix.App
 						cmd.Execute();	
 					}
 				}                
+				form.Dispose();
 			}
 			catch (Exception ex)
 			{					

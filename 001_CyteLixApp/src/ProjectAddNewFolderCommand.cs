@@ -38,6 +38,7 @@ namespace CyteLix.App
 						cmd.Execute();	
 					}
 				}                
+				form.Dispose();
 			}
 			catch (Exception ex)
 			{					

@@ -40,6 +40,7 @@ namespace CyteLix.App
 						cmd.Execute();	
 					}
 				}                
+				form.Dispose();
 			}
 			catch (Exception ex)
 			{					

@@ -156,6 +156,15 @@ namespace CyteLix.Tests
 				save.Execute();
 				Assert.Equal("已改", SavedInfo(dir + "/保存.bbp"));
 				Assert.False(mainForm.TheProject.IsChanged);
+
+				// A failed write is told to the user and leaves the project changed.
+				Directory.Delete(dir, true);
+				SetInfo(mainForm, "失败");
+				List<string> captions = new List<string>();
+				Ui.AnswerMessageBox(DialogResult.OK, captions);
+				save.Execute();
+				Assert.Single(captions);
+				Assert.True(mainForm.TheProject.IsChanged);
 				mainForm.Dispose();
 			});
 		}
@@ -167,9 +176,11 @@ namespace CyteLix.Tests
 			{
 				MainForm mainForm = Ui.Start(Folders.NewAppRoot());
 				Ui.NewProject(mainForm, "原件");
+				SetInfo(mainForm, "未保存的修改");
 				string target = Folders.NewTemp() + "/副本";
 				Ui.AnswerFileDialog(target);
 				mainForm.CommandManager.FileSaveAs.Command.Execute();
+				Assert.Equal("未保存的修改", SavedInfo(target + "/副本.bbp"));
 
 				Assert.Equal("副本.bbp", mainForm.TheProject.ProjectFileName);
 				Assert.True(File.Exists(target + "/副本.bbp"));
