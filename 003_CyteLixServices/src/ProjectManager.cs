@@ -156,6 +156,7 @@ namespace CyteLix.Services
 			newRow["说明"] = modifyName;
 			tFile.Tables["模板"].Rows.Add(newRow);
 			fm.Save(tFile, templateList);
+			result = true;
 					   		
 			return result;
 		}
@@ -684,6 +685,8 @@ namespace CyteLix.Services
 			if (IsValidFolder(project, guid))
 			{
 				string curPath = this.GetFullPath(project, guid);
+				// For the root, GetFullPath gives the project file, so the working directory is used.
+				if (project.ProjectFile.FileGuid == guid) curPath = project.WorkingDirectory;
 				if (curPath != "")
 				{
 					curPath = curPath + "\\" + name;
@@ -697,7 +700,7 @@ namespace CyteLix.Services
 							findName = true;
 						}
 					}
-					else
+					if (!findName)
 					{
 						DataTable dt = project.ProjectFile.Tables["投标文件表"];
 						foreach (DataRow row in dt.Rows)

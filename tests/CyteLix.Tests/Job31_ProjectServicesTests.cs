@@ -96,6 +96,9 @@ namespace CyteLix.Tests
 			Assert.True(Directory.Exists(dir + "\\商务标\\技术标"));
 			Assert.True(_pm.AddDocument(project, FOLDER, blank, "报价单"));
 			Assert.False(_pm.AddDocument(project, FOLDER, blank, "投标函"));
+			// At the root too, a name already there is refused.
+			Assert.False(_pm.AddFolder(project, ROOT, "商务标"));
+			Assert.False(_pm.AddDocument(project, ROOT, blank, "封面"));
 			Assert.True(File.Exists(dir + "\\商务标\\报价单.doc"));
 			string quote = _pm.GetFileGuid(project, dir + "\\商务标\\报价单.doc");
 			Assert.Equal(2, Row(project, quote)["排序号"]);
@@ -182,7 +185,7 @@ namespace CyteLix.Tests
 			Project project = Folders.NewProject("样板");
 			string list = appRoot + "\\Templates\\Projects.Config.xml";
 
-			_pm.SaveAsTemplate(appRoot + "\\Templates\\样板", "样板.bbp", project.WorkingDirectory + "\\样板.bbp", list);
+			Assert.True(_pm.SaveAsTemplate(appRoot + "\\Templates\\样板", "样板.bbp", project.WorkingDirectory + "\\样板.bbp", list));
 
 			Assert.True(File.Exists(appRoot + "\\Templates\\样板\\商务标\\投标函.doc"));
 			DataTable rows = new XmlFileManager().Open(new TemplateFile(), list).Tables[TemplateTable.TEMPLATE_TABLE];
