@@ -89,6 +89,7 @@ namespace CyvaNo.OfficeServices
 				}
 				_app.Quit (ref o,ref o,ref o);
 				_bw.ReleaseComObject (_app);
+				_app=null;
 			}
 			catch
 			{
@@ -174,7 +175,8 @@ namespace CyvaNo.OfficeServices
 			foreach(Word.Document doc in _app.Documents)
 			{
 				((Word._Document)doc).Select ();
-				_bw.Replace (_app,search,replaceMent,matchCase,matchWholeWord);
+				if(_bw.Replace (_app,search,replaceMent,matchCase,matchWholeWord)==false)
+					_lastError.Copy (_bw.GetLastError ());
 			}
 		}
 		public string OpenDocument(string fileName,bool readOnly)
@@ -277,8 +279,11 @@ namespace CyvaNo.OfficeServices
 			{
 				if(doc.Name ==docName)
 				{					
-					// The helper records any failure in its own last error, not in this object's.
-					return _bw.CloseDocument (doc,saveChanges);
+					// A failure recorded by the helper is copied into this object's last error.
+					if(_bw.CloseDocument (doc,saveChanges))
+						return true;
+					_lastError.Copy (_bw.GetLastError ());
+					return false;
 				}
 			}
 			_lastError.Reset();

@@ -42,7 +42,7 @@ namespace CyvaNo.OfficeServices
 			int startX,int startY,int xStep,int yStep)
 		{
 			// Only null inputs stop the write; a failing cell is recorded and skipped, and the
-			// method still returns true.
+			// method then returns false.
 			if(sheet==null ||data==null)
 			{
 				_lastError.Reset ();
@@ -53,6 +53,7 @@ namespace CyvaNo.OfficeServices
 
 			int currentX=startX;
 			int currentY=startY;
+			bool result=true;
 
 			// Every column of each row is written, in column order, starting at startY.
 			int maxY=data.Columns.Count;
@@ -66,24 +67,25 @@ namespace CyvaNo.OfficeServices
 					try
 					{
 						
-						// Cells are indexed from 1 in Excel, so a start of 0 fails on every cell
-						// and each failure is only recorded.
+						// Cells are indexed from 1 in Excel, so an index of 0 fails and the
+						// failure is recorded.
 						sheet.Cells[currentX , currentY] = dr[j];
-						//change the current Y position	
-						currentY += yStep+1;
 					}
 					catch(Exception e)
 					{
 						_lastError.Reset ();
 						_lastError.FromExcetion (e);
 						Console.WriteLine(e.Message);
+						result=false;
 					}
+					//change the current Y position	
+					currentY += yStep+1;
 				}
 				// Rows follow the same rule, so an xStep of 0 puts the data rows in consecutive
 				// sheet rows.
 				currentX+=(xStep+1);
 			}
-			return true;
+			return result;
 		}
 		/// <summary>
 		/// 在堆栈中创建一个Excel实例

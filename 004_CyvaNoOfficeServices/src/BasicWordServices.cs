@@ -232,6 +232,19 @@ namespace CyvaNo.OfficeServices
 				
 				_lastError.Reset();
 				_lastError.FromExcetion (e);
+				// A Word instance started here is still quit and released.
+				if(b && a!=null)
+				{
+					object o =Type.Missing;
+					try
+					{
+						a.Quit (ref o,ref o,ref o);
+					}
+					catch
+					{
+					}
+					ReleaseComObject (a);
+				}
 			}
 			return false;
 		}

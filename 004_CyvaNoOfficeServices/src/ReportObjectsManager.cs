@@ -135,8 +135,13 @@ namespace CyvaNo.OfficeServices
 				{
 					// Close the Excel process
 					_xlApp.Quit();
-					// Release the COM object
+					// Release the COM objects
+					ReleaseComObject (_xlWB);
+					ReleaseComObject (_xlWbs);
 					ReleaseComObject (_xlApp);
+					_xlWB=null;
+					_xlWbs=null;
+					_xlApp=null;
 					// We must fouce the gc process does work right now
 					GC.Collect();
 				}

@@ -296,10 +296,10 @@ namespace CyvaNo.OfficeServices
 			// memory leaking.
 			if(_app!=null)
 			{
-				// Relase the Word instance
+				// Quit and relase the Word instance
+				object o=Type.Missing;
+				_app.Quit (ref o,ref o,ref o);
 				_bw.ReleaseComObject (_app );
-				// Only the COM reference is released and Word is not asked to quit, so the old
-				// process may keep running.
 				_app=null;
 			}
 			// Reset the Word process's handle
@@ -327,8 +327,12 @@ namespace CyvaNo.OfficeServices
 				OnDestroy ();
 				if(_app!=null)
 				{
+					// Word quits, which closes the loaded document, before the reference is released.
+					object o=Type.Missing;
+					_app.Quit (ref o,ref o,ref o);
 					_bw.ReleaseComObject (_app);
 					_app=null;
+					_document=null;
 				}
 			}
 			catch
@@ -373,10 +377,9 @@ namespace CyvaNo.OfficeServices
 		}
 		public bool LoadDocument(string fileName,bool saveBeforeChanges)
 		{
-			// Set before the null check, so an early return leaves the flag set to true.
-			IsInnerOperation=true;
 			if(_app==null)
 				return false;
+			IsInnerOperation=true;
 			//
 			// Close the current instance
 			//
@@ -405,8 +408,8 @@ namespace CyvaNo.OfficeServices
 				{
 					_document =_bw.OpenDocument(_app,fileName,false) as Word.Document ;
 				}
-				// Every failure in this block is swallowed, and the method returns true even when
-				// no document was loaded.
+				// A failure in this block is recorded, and the method returns false when no document
+				// was loaded.
 				if(_document ==null)
 					throw new ValidDocumentException ();
 				//
@@ -417,11 +420,13 @@ namespace CyvaNo.OfficeServices
 				_app.ActiveWindow.DisplayHorizontalScrollBar=true;
 				_app.ActiveWindow.DisplayRulers =false;
 			}
-			catch
+			catch(Exception e)
 			{
+				_lastError.Reset();
+				_lastError.FromExcetion (e);
 			}
 			IsInnerOperation=false;
-			return true;
+			return _document!=null;
 		}
 		public bool CloseDocument(bool saveChanges)
 		{

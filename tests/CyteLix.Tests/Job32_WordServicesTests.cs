@@ -32,8 +32,13 @@ namespace CyteLix.Tests
 			Assert.True(control.ReplaceDocumentText("{投标单位}", "{星河建设}", false, false));
 			Assert.True(control.CloseDocument(true));
 			Assert.Equal("致：{招标单位}\n{星河建设}承诺。", File.ReadAllText(path));
+			Assert.False(control.LoadDocument(path + ".missing", true));
 			control.Size = new System.Drawing.Size(300, 200);
+			// Disposing quits Word, which closes the loaded document.
+			Assert.True(control.LoadDocument(path, true));
+			Word.ApplicationClass word = control.GetInstance();
 			control.Dispose();
+			Assert.Empty(word.Documents);
 		}
 
 		[Fact]
@@ -124,6 +129,8 @@ namespace CyteLix.Tests
 			Assert.EndsWith("ReplaceDocumentByName()", agent.GetLastError().Source);
 			Assert.Equal("", agent.OpenDocument(path + ".missing", false));
 			Assert.NotNull(agent.GetLastError().Message);
+			agent.Destroy(false);
+			Assert.False(agent.Available());
 		}
 	}
 }

@@ -13,12 +13,14 @@ namespace CyteLix.Tests
 	{
 		/// <summary>
 		/// A report of the tests' own: writes its table to the sheet "报价" of its manager, from
-		/// the row given as param (2 by default), every other column.
+		/// the row given as param (2 by default) and the column given as config (1 by default),
+		/// every other column.
 		/// </summary>
 		private class PriceReport : BasicReportServices, IExcelReport
 		{
 			private DataTable _data;
 			private int _startRow;
+			private int _startColumn;
 
 			public event ReportProcessingHandler Processing { add { } remove { } }
 
@@ -26,11 +28,12 @@ namespace CyteLix.Tests
 			{
 				_data = (DataTable)data;
 				_startRow = param == null ? 2 : (int)param;
+				_startColumn = config == null ? 1 : (int)config;
 			}
 
 			public bool Export()
 			{
-				return WriteDataToSheet(_rom.GetWorksheet("报价"), _data, _startRow, 1, 0, 1);
+				return WriteDataToSheet(_rom.GetWorksheet("报价"), _data, _startRow, _startColumn, 0, 1);
 			}
 
 			public void Destroy()
@@ -89,10 +92,15 @@ namespace CyteLix.Tests
 			report.Create(rom);
 			DataTable data = new DataTable();
 			data.Columns.Add("a");
-			data.Rows.Add("x");
-			report.Configure(data, 0, null);
-			Assert.True(report.Export());
+			data.Columns.Add("b");
+			data.Rows.Add("x", "y");
+			// Column 0 fails; the next value still goes two columns on, and the write reports it.
+			report.Configure(data, 1, 0);
+			Assert.False(report.Export());
 			Assert.NotNull(report.GetLastError().Message);
+			string file = Path.Combine(Folders.NewTemp(), "报价.xls");
+			rom.Save(file);
+			Assert.Contains("[报价]\n\ty\n", File.ReadAllText(file));
 		}
 
 		[Fact]
