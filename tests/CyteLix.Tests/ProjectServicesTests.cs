@@ -9,9 +9,9 @@ using Xunit;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Job 31: ProjectManager's names, paths, guids, child files, folder and name checks, info table.
+	/// ProjectManager's names, paths, guids, child files, folder and name checks, info table.
 	/// </summary>
-	public class Job31_ProjectServicesTests
+	public class ProjectServicesTests
 	{
 		private const string ROOT = "6f1c2a3e-52d4-4c1b-9a57-0c6de1b0a001";
 		private const string FOLDER = "6f1c2a3e-52d4-4c1b-9a57-0c6de1b0a002";

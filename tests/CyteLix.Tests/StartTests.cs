@@ -10,10 +10,10 @@ using Xunit;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Job 1: start: splash, tracer and settings, the main window and its parts; without a valid
+	/// Start: splash, tracer and settings, the main window and its parts; without a valid
 	/// key the register item is live.
 	/// </summary>
-	public class Job01_StartTests
+	public class StartTests
 	{
 		[Fact]
 		public void AppLoaderShowsTheSplashThenTheMainWindow()

@@ -12,11 +12,11 @@ using Xunit;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Jobs 20 to 23: getting, setting, clearing, finding and replacing the fields of the
+	/// Getting, setting, clearing, finding and replacing the fields of the
 	/// documents. Set texts, Clear marks and Replace stay behind the licence check: no key is made,
 	/// so the tests see them refused, and do their work through the word sheet as they call it.
 	/// </summary>
-	public class Job20_23_BuildTests
+	public class BuildTests
 	{
 		private static TreeNode Root(MainForm mainForm)
 		{
@@ -37,7 +37,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job20_GetTextsPutsEveryFieldUnderTheNodeIntoTheInfoTable()
+		public void GetTextsPutsEveryFieldUnderTheNodeIntoTheInfoTable()
 		{
 			Ui.Run(delegate
 			{
@@ -59,7 +59,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job20_GetTextsAsksPastEightDocuments()
+		public void GetTextsAsksPastEightDocuments()
 		{
 			Ui.Run(delegate
 			{
@@ -88,7 +88,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job21_22_23_SetTextsClearMarksAndReplaceAreRefusedWithoutAKey()
+		public void SetTextsClearMarksAndReplaceAreRefusedWithoutAKey()
 		{
 			Ui.Run(delegate
 			{
@@ -123,7 +123,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job21_22_FieldsAreSetAndClearedThroughTheWordSheet()
+		public void FieldsAreSetAndClearedThroughTheWordSheet()
 		{
 			Ui.Run(delegate
 			{
@@ -148,7 +148,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job23_FindListsFindsOpensAndRemovesDocuments()
+		public void FindListsFindsOpensAndRemovesDocuments()
 		{
 			Ui.Run(delegate
 			{

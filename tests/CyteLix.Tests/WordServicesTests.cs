@@ -8,9 +8,9 @@ using Word = Microsoft.Office.Interop.Word;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Job 32: Word services through the Word stand-in: documents are UTF-8 text files.
+	/// Word services through the Word stand-in: documents are UTF-8 text files.
 	/// </summary>
-	public class Job32_WordServicesTests
+	public class WordServicesTests
 	{
 		private static string NewDocument(string text)
 		{

@@ -11,12 +11,12 @@ using Xunit;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Jobs 24 to 29: the Help menu, status messages and the assistant, and the settings.
+	/// The Help menu, status messages and the assistant, and the settings.
 	/// </summary>
-	public class Job24_29_HelpAndSettingsTests
+	public class HelpAndSettingsTests
 	{
 		[Fact]
-		public void Job24_HelpGoesToHtmlHelpAndAMissingFileIsLogged()
+		public void HelpGoesToHtmlHelpAndAMissingFileIsLogged()
 		{
 			Ui.Run(delegate
 			{
@@ -43,7 +43,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job26_27_RegisterStoresTheKeyReadOnlyAndAboutStillSaysNotRegistered()
+		public void RegisterStoresTheKeyReadOnlyAndAboutStillSaysNotRegistered()
 		{
 			Ui.Run(delegate
 			{
@@ -80,7 +80,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job28_StatusMessagesAndTheAssistantPopup()
+		public void StatusMessagesAndTheAssistantPopup()
 		{
 			Ui.Run(delegate
 			{
@@ -103,7 +103,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job29_SettingsTakeTheirDefaultsWithoutAConfigSection()
+		public void SettingsTakeTheirDefaultsWithoutAConfigSection()
 		{
 			AppConfiguration.Configure();
 			Assert.IsType<NetGUIFactory>(AppConfiguration.GUIFactory);
@@ -128,7 +128,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job25_29_ConfigFileSetsPlainAndTheSupportSite()
+		public void ConfigFileSetsPlainAndTheSupportSite()
 		{
 			string dir = Folders.NewTemp();
 			string marker = dir + "/reached";

@@ -8,9 +8,9 @@ using Xunit;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Jobs 16 to 19: the View menu and the project info window.
+	/// The View menu and the project info window.
 	/// </summary>
-	public class Job16_19_ViewTests
+	public class ViewTests
 	{
 		/// <summary>
 		/// The document tab, then a click in its tree: the focus leaves the info grid.
@@ -22,7 +22,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job16_OpenDocumentLoadsItIntoTheWorkspace()
+		public void OpenDocumentLoadsItIntoTheWorkspace()
 		{
 			Ui.Run(delegate
 			{
@@ -36,7 +36,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job17_ExplorerCommandsSwitchTheTab()
+		public void ExplorerCommandsSwitchTheTab()
 		{
 			Ui.Run(delegate
 			{
@@ -51,7 +51,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job18_ToolbarHidesAndShowsTheStandardBarWithItsCheckMark()
+		public void ToolbarHidesAndShowsTheStandardBarWithItsCheckMark()
 		{
 			Ui.Run(delegate
 			{
@@ -70,7 +70,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job19_InfoWindowShowsAndEditsTheInfoTable()
+		public void InfoWindowShowsAndEditsTheInfoTable()
 		{
 			Ui.Run(delegate
 			{

@@ -7,9 +7,9 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Job 33: Excel services through the Excel stand-in.
+	/// Excel services through the Excel stand-in.
 	/// </summary>
-	public class Job33_ExcelServicesTests
+	public class ExcelServicesTests
 	{
 		/// <summary>
 		/// A report of the tests' own: writes its table to the sheet "报价" of its manager, from

@@ -5,9 +5,9 @@ using Xunit;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Job 30: project, template list and descriptor tables read and written as XML.
+	/// Project, template list and descriptor tables read and written as XML.
 	/// </summary>
-	public class Job30_ProjectDataTests
+	public class ProjectDataTests
 	{
 		[Fact]
 		public void ProjectAndTemplateListAreReadAndWrittenAsXml()

@@ -11,9 +11,9 @@ using Xunit;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Jobs 2 to 8: the File menu, through the main window's commands.
+	/// The File menu, through the main window's commands.
 	/// </summary>
-	public class Job02_08_FileTests
+	public class FileTests
 	{
 		private static void SetInfo(MainForm mainForm, string value)
 		{
@@ -27,7 +27,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job02_NewProjectFromTheTemplateChosenInTheDialog()
+		public void NewProjectFromTheTemplateChosenInTheDialog()
 		{
 			Ui.Run(delegate
 			{
@@ -45,7 +45,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job02_AnEmptyNameIsRefusedAndTheDialogStaysOpen()
+		public void AnEmptyNameIsRefusedAndTheDialogStaysOpen()
 		{
 			Ui.Run(delegate
 			{
@@ -72,7 +72,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job03_OpenAProjectAndCancelKeepsTheOldOne()
+		public void OpenAProjectAndCancelKeepsTheOldOne()
 		{
 			Ui.Run(delegate
 			{
@@ -98,7 +98,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job04_CloseAsksToSaveAChangedProject()
+		public void CloseAsksToSaveAChangedProject()
 		{
 			Ui.Run(delegate
 			{
@@ -137,7 +137,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job05_SaveWritesOnlyAChangedProjectAndGreysItself()
+		public void SaveWritesOnlyAChangedProjectAndGreysItself()
 		{
 			Ui.Run(delegate
 			{
@@ -170,7 +170,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job06_SaveAsMakesANewProjectFolderFromTheOpenOne()
+		public void SaveAsMakesANewProjectFolderFromTheOpenOne()
 		{
 			Ui.Run(delegate
 			{
@@ -191,7 +191,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job07_SaveAsTemplateListsTheProjectAsATemplate()
+		public void SaveAsTemplateListsTheProjectAsATemplate()
 		{
 			Ui.Run(delegate
 			{
@@ -213,7 +213,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job08_ClosingAsksAndCancelKeepsTheWindowOpen()
+		public void ClosingAsksAndCancelKeepsTheWindowOpen()
 		{
 			Ui.Run(delegate
 			{

@@ -10,9 +10,9 @@ using Xunit;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Jobs 9 to 15: adding, deleting, renaming and moving in the project, and the document tree.
+	/// Adding, deleting, renaming and moving in the project, and the document tree.
 	/// </summary>
-	public class Job09_15_ProjectTreeTests
+	public class ProjectTreeTests
 	{
 		/// <summary>
 		/// A main window with a new project; the tree's root.
@@ -50,7 +50,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job09_AddNewFileFromAFileTemplateAndATakenNameIsRefused()
+		public void AddNewFileFromAFileTemplateAndATakenNameIsRefused()
 		{
 			Ui.Run(delegate
 			{
@@ -73,7 +73,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job10_AddExistingFileCopiesItIntoTheFolder()
+		public void AddExistingFileCopiesItIntoTheFolder()
 		{
 			Ui.Run(delegate
 			{
@@ -93,7 +93,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job11_NewFolderAndATakenNameIsRefused()
+		public void NewFolderAndATakenNameIsRefused()
 		{
 			Ui.Run(delegate
 			{
@@ -114,7 +114,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job12_DeleteAFileAndAFolderButNotTheRoot()
+		public void DeleteAFileAndAFolderButNotTheRoot()
 		{
 			Ui.Run(delegate
 			{
@@ -144,7 +144,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job13_RenameAFolderItsChildrenFollowAndTheProjectFile()
+		public void RenameAFolderItsChildrenFollowAndTheProjectFile()
 		{
 			Ui.Run(delegate
 			{
@@ -178,7 +178,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job14_MoveUpAndDownInTheTreeAndTheTable()
+		public void MoveUpAndDownInTheTreeAndTheTable()
 		{
 			Ui.Run(delegate
 			{
@@ -201,7 +201,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job15_TreeCommandsFollowTheNodeDoubleClickOpensAndFoldersOpenAndClose()
+		public void TreeCommandsFollowTheNodeDoubleClickOpensAndFoldersOpenAndClose()
 		{
 			Ui.Run(delegate
 			{

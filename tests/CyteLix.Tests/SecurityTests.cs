@@ -11,10 +11,10 @@ using Xunit;
 namespace CyteLix.Tests
 {
 	/// <summary>
-	/// Jobs 34 and 35: crypto, and registration. The codes are the tests' own; none is the
+	/// Crypto, and registration. The codes are the tests' own; none is the
 	/// program's, and no key is made for the program's own check.
 	/// </summary>
-	public class Job34_35_SecurityTests
+	public class SecurityTests
 	{
 		private const string KEY = "测试键", IV = "iv-test", HS = "hash-test";
 		private static readonly Regex REGISTER_CODE = new Regex("^[0-9A-F]{4}(-[0-9A-F]{4})*$");
@@ -28,7 +28,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job34_EncodeDecodeAndHash()
+		public void EncodeDecodeAndHash()
 		{
 			CryptoService crypto = new CryptoService();
 			string encoded = crypto.Encode("投标文件 bid", KEY, IV, HS);
@@ -43,7 +43,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job34_FileEncodeDecodeRoundTrip()
+		public void FileEncodeDecodeRoundTrip()
 		{
 			string path = Path.Combine(Folders.NewTemp(), "data.txt");
 			File.WriteAllText(path, "工程信息\n第二行");
@@ -62,7 +62,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job34_EncodeAccessDataClearsTheHeader()
+		public void EncodeAccessDataClearsTheHeader()
 		{
 			string path = Path.Combine(Folders.NewTemp(), "data.mdb");
 			byte[] data = new byte[100];
@@ -76,7 +76,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job35_ProductIdOfThisMachineReadsBackOnTheVendorsSide()
+		public void ProductIdOfThisMachineReadsBackOnTheVendorsSide()
 		{
 			Client client = new Client();
 			string productId = client.GenerateProductId(KEY, IV, HS);
@@ -90,7 +90,7 @@ namespace CyteLix.Tests
 		}
 
 		[Fact]
-		public void Job35_KeyCheckRefusesMalformedKeysAndKeysForAnotherMachine()
+		public void KeyCheckRefusesMalformedKeysAndKeysForAnotherMachine()
 		{
 			ClientRegisterService client = new ClientRegisterService();
 			Assert.False(client.IsValidKey("ABC", KEY, IV, HS));
