@@ -79,12 +79,12 @@ namespace CyvaNo.OfficeServices
 			try
 			{
 				object o =Type.Missing;
-				object b=saveChanges;
+				object save=saveChanges;
 				// Every open document is closed with the same save choice before Word quits; the
 				// first failure skips the rest, and that failure is ignored.
 				foreach(Word.Document doc in _app.Documents)
 				{
-					doc.Close (ref b,ref o,ref o);
+					doc.Close (ref save,ref o,ref o);
 					_bw.ReleaseComObject (doc);
 				}
 				_app.Quit (ref o,ref o,ref o);
@@ -125,9 +125,9 @@ namespace CyvaNo.OfficeServices
 			{
 				// Matches the document name exactly, with case counting, and stops at the first
 				// match; the selected document becomes the target of the following Replace.
-				if(((Word._Document)doc).Name ==docName)
+				if(doc.Name ==docName)
 				{
-					((Word._Document)doc).Select ();
+					doc.Select ();
 					return true;
 				}
 			}
@@ -174,7 +174,7 @@ namespace CyvaNo.OfficeServices
 			}
 			foreach(Word.Document doc in _app.Documents)
 			{
-				((Word._Document)doc).Select ();
+				doc.Select ();
 				if(_bw.Replace (_app,search,replaceMent,matchCase,matchWholeWord)==false)
 					_lastError.Copy (_bw.GetLastError ());
 			}
@@ -221,7 +221,7 @@ namespace CyvaNo.OfficeServices
 			try
 			{
 				// Throws when no document is open; that case returns null with the error recorded.
-				return ((Word._Document)_app.ActiveDocument).Name;
+				return _app.ActiveDocument.Name;
 			}
 			catch(Exception e)
 			{
@@ -248,7 +248,7 @@ namespace CyvaNo.OfficeServices
 				{
 					try
 					{
-						((Word._Document)doc).Save ();
+						doc.Save ();
 					}
 					catch(Exception e)
 					{
@@ -331,7 +331,7 @@ namespace CyvaNo.OfficeServices
 			System.Collections.ArrayList list =new System.Collections.ArrayList ();
 			foreach(Word.Document doc in _app.Documents)
 			{
-				((Word._Document)doc).Select ();
+				doc.Select ();
 				// Duplicate field names across all documents are kept only once, in the order
 				// they are first found.
 				_bw.AddInformationFields (_app,startMark,endMark,list);
@@ -354,7 +354,7 @@ namespace CyvaNo.OfficeServices
 				if(doc.Name ==docName)
 				{
 					System.Collections.ArrayList list =new System.Collections.ArrayList ();
-					((Word._Document)doc).Select ();
+					doc.Select ();
 					_bw.AddInformationFields (_app,startMark,endMark,list);
 					return list;
 				}

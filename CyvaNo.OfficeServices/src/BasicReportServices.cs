@@ -37,12 +37,10 @@ namespace CyvaNo.OfficeServices
 			if(current==null)
 				return null;
 			char[] c =current.ToCharArray();
-			char[] a;
 			for(uint i=0;i<step;i++)
 			{					
 				// Each step adds one to the rightmost letter, so "A" with step 3 gives "D".
-				a =ConvertColumnName(c,c.Length -1);
-				c =a;
+				c =ConvertColumnName(c,c.Length -1);
 				if(c==null)
 					break;
 			}

@@ -138,12 +138,12 @@ namespace CyvaNo.OfficeServices
 			o=null;
 		}
 		/// <summary>
-		/// Using the param EI(.net user-defined structure
+		/// Using the param ExcelInformation(.net user-defined structure
 		/// ) mark the Excel as installed on the system.
 		/// </summary>
 		/// <param name="ei"></param>
 		/// <returns>True is everything is ok , otherwise False</returns>
-		public bool GetExcelInformation(ref EI ei)
+		public bool GetExcelInformation(ref ExcelInformation ei)
 		{
 			// Sets only IsInstalled and always reports success; Version is left as it was passed
 			// in.

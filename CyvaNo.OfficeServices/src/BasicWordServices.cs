@@ -42,8 +42,8 @@ namespace CyvaNo.OfficeServices
 				try
 				{
 					// Set the value of the arguments
-					object v1=fileName;
-					object v2=readOnly;
+					object file=fileName;
+					object isReadOnly=readOnly;
 					//
 					// Set the value of the expected NullValue
 					// The call of the arguments will got the false
@@ -53,7 +53,7 @@ namespace CyvaNo.OfficeServices
 					object o =Type.Missing;
 					// The third positional argument of Open is ReadOnly; every other argument is
 					// left missing.
-					doc=app.Documents.Open ( ref v1,ref o,ref v2,ref o,ref o,
+					doc=app.Documents.Open ( ref file,ref o,ref isReadOnly,ref o,ref o,
 							ref o,ref o,ref o,ref o,ref o,ref o,ref o);
 				}
 				catch(Exception e)
@@ -93,7 +93,7 @@ namespace CyvaNo.OfficeServices
 			{
 				// Moves the user's selection and leaves it on the last text tried, so callers have
 				// to set the selection again after this.
-				Word.Selection  ss=((Word._Application)app).Selection ;
+				Word.Selection  ss=app.Selection ;
 				ss.WholeStory ();
 				int cnt =ss.Characters .Count ;
                 // Tries every character position one after another and reads the text back each
@@ -135,8 +135,8 @@ namespace CyvaNo.OfficeServices
 				// fields after it are not read.
 				if(stop==-1 || stop<=start+startMark.Length)
 					break;
-				((Word._Application)app).Selection .SetRange(start+startMark.Length,stop);
-				string field =((Word._Application)app).Selection.Text ;
+				app.Selection .SetRange(start+startMark.Length,stop);
+				string field =app.Selection.Text ;
 				if(!list.Contains(field))
 					list.Add (field);
 				// The search goes on after the end marker, so markers never overlap.
@@ -175,7 +175,7 @@ namespace CyvaNo.OfficeServices
 			try
 			{
 				// Set the value of the arguments
-				object v1=fileName;
+				object file=fileName;
 				//
 				// Set the value of the expected NullValue
 				// The call of the arguments will got the false
@@ -184,7 +184,7 @@ namespace CyvaNo.OfficeServices
 				//
 				object o =Type.Missing;
 
-				doc.SaveAs ( ref v1,ref o,ref o,ref o,ref o,ref o,
+				doc.SaveAs ( ref file,ref o,ref o,ref o,ref o,ref o,
 					ref o,ref o,ref o,ref o,ref o);
 				
 				return true;
@@ -199,14 +199,14 @@ namespace CyvaNo.OfficeServices
 		public bool CreateWordDocumnetToDisc(Word._Application app , string fileName)
 		{
 			// With no application passed in, a temporary Word instance is started and quit here.
-			bool b=(app==null);
-			Word._Application a=app;
+			bool ownInstance=(app==null);
+			Word._Application wordApp=app;
 			try
 			{
-				if(b)
-					a=CreateInstance ();
-				Word._Document doc1=NewDocument(a);
-				bool b1 =SaveDocumentAs(doc1,fileName);
+				if(ownInstance)
+					wordApp=CreateInstance ();
+				Word._Document doc=NewDocument(wordApp);
+				bool saved =SaveDocumentAs(doc,fileName);
 				//
 				// Set the value of the expected NullValue
 				// The call of the arguments will got the false
@@ -216,16 +216,16 @@ namespace CyvaNo.OfficeServices
 				object o =Type.Missing;
 				// The document is closed with Word's default save setting after the save; if the
 				// save failed, this close may prompt or fail.
-				doc1.Close (ref o,ref o,ref o);
-				ReleaseComObject (doc1);
-				if(b)
+				doc.Close (ref o,ref o,ref o);
+				ReleaseComObject (doc);
+				if(ownInstance)
 				{
 					// Only an instance started here is quit; an instance the caller passed in
 					// stays open.
-					a.Quit (ref o,ref o,ref o);
-					ReleaseComObject (a);
+					wordApp.Quit (ref o,ref o,ref o);
+					ReleaseComObject (wordApp);
 				}
-				return b1;
+				return saved;
 			}
 			catch(Exception e)
 			{
@@ -233,17 +233,17 @@ namespace CyvaNo.OfficeServices
 				_lastError.Reset();
 				_lastError.FromExcetion (e);
 				// A Word instance started here is still quit and released.
-				if(b && a!=null)
+				if(ownInstance && wordApp!=null)
 				{
 					object o =Type.Missing;
 					try
 					{
-						a.Quit (ref o,ref o,ref o);
+						wordApp.Quit (ref o,ref o,ref o);
 					}
 					catch
 					{
 					}
-					ReleaseComObject (a);
+					ReleaseComObject (wordApp);
 				}
 			}
 			return false;
@@ -255,7 +255,7 @@ namespace CyvaNo.OfficeServices
 				return false;
 
 			// Make accessable the Find object of the Word
-			Word.Find find=((Word._Application)app).Selection.Find;
+			Word.Find find=app.Selection.Find;
 			// Setup the find string and the replace's message
 			find.Text =search;
 			find.Replacement .Text =replaceMent;
@@ -295,7 +295,7 @@ namespace CyvaNo.OfficeServices
 			//
 			// Retore the selection
 			//
-			((Word._Application)app).Selection.SetRange(0,0);
+			app.Selection.SetRange(0,0);
 			return true;
 		}
 		public void CopyDocumentToClipBoard(Word.Document doc)
@@ -304,10 +304,10 @@ namespace CyvaNo.OfficeServices
 				return;
 			try
 			{
-				((Word._Document)doc).Select();
-				((Word._Document)doc).Application.Selection.WholeStory();
-				((Word._Document)doc).Application.Selection.Copy();
-				((Word._Document)doc).Application.Selection.SetRange(0,0);
+				doc.Select();
+				doc.Application.Selection.WholeStory();
+				doc.Application.Selection.Copy();
+				doc.Application.Selection.SetRange(0,0);
 			}
 			catch
 			{

@@ -250,7 +250,7 @@ namespace CyvaNo.OfficeServices
 		/// </summary>
 		/// <param name="file"></param>
 		/// <returns></returns>
-		public bool Save(string @file)
+		public bool Save(string file)
 		{
 			if(_xlWB==null)
 			{
@@ -263,7 +263,7 @@ namespace CyvaNo.OfficeServices
 			{
 				// SaveCopyAs writes a copy and leaves the workbook's own file name and saved state
 				// unchanged.
-				_xlWB.SaveCopyAs( (object)@file);
+				_xlWB.SaveCopyAs(file);
 			}
 			catch(Exception e)
 			{

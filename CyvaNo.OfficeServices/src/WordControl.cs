@@ -472,7 +472,7 @@ namespace CyvaNo.OfficeServices
 			System.Collections.ArrayList list =new System.Collections.ArrayList ();
 			if(_document==null)
 				return list;
-			((Word._Document)_document).Select ();
+			_document.Select ();
 			_bw.AddInformationFields (_app,startMark,endMark,list);
 			return list;
 		}

@@ -8,7 +8,7 @@ namespace CyvaNo.OfficeServices
 	/// ExcelInformation
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
-	public struct EI
+	public struct ExcelInformation
 	{
 		///<summary>
 		///True if there is at least one version
