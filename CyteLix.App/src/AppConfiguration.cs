@@ -56,8 +56,8 @@ namespace CyteLix.App
 			// stopping startup.
 			try 
 			{
-				object obj = settings[key];
-				return (obj == null) ? defaultValue : (string)obj;
+				string value = settings[key];
+				return (value == null) ? defaultValue : value;
 			} 
 			catch 
 			{ 
@@ -78,10 +78,10 @@ namespace CyteLix.App
 		{
 			try 
 			{
-				object obj = settings[key];
+				string value = settings[key];
 				// Convert.ToBoolean accepts only "True" or "False" (case-insensitive, surrounding
 				// spaces allowed); any other text throws and is caught below, giving the default.
-				return (obj == null) ? defaultValue : Convert.ToBoolean((string)obj);
+				return (value == null) ? defaultValue : Convert.ToBoolean(value);
 			} 
 			catch 
 			{ 
@@ -101,10 +101,10 @@ namespace CyteLix.App
 		{
 			try 
 			{
-				object obj = settings[key];
+				string value = settings[key];
 				// Text that is not a valid Int32, such as "abc" or "99999999999", throws and is
 				// caught, returning the default.
-				return (obj == null) ? defaultValue : Convert.ToInt32((string)obj);
+				return (value == null) ? defaultValue : Convert.ToInt32(value);
 			} 
 			catch 
 			{ 

@@ -49,12 +49,12 @@ namespace CyteLix.App
     ProjectManager projManager = new ProjectManager();
     //获取文档列表
     ArrayList child = projManager.GetFileGuids(_mainForm.TheProject, _guid);
-    int test = child.Count;
+    int fileCount = child.Count;
     // More than 8 documents needs confirmation. Eight or fewer run without asking.
-    if (test > _warnningCount)
+    if (fileCount > _warnningCount)
     {
      DialogResult result = MessageBox.Show(_mainForm,
-			  "将要对" + test + "个文档进行搜索，可能要花费较长的时间。是否要继续？", "检索文档信息",
+			  "将要对" + fileCount + "个文档进行搜索，可能要花费较长的时间。是否要继续？", "检索文档信息",
       MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
      if (result == DialogResult.No)
      {

@@ -64,12 +64,12 @@ namespace CyteLix.App
     DataTable fieldTable = _mainForm.TheProject.ProjectFile.Tables["工程信息"];
     //获取文档列表
     ArrayList child = projManager.GetFileGuids(_mainForm.TheProject, _guid);
-    int test = child.Count;
+    int fileCount = child.Count;
     // More than 10 documents needs confirmation. Ten or fewer run without asking.
-    if (test > _warnningCount)
+    if (fileCount > _warnningCount)
     {
      DialogResult result = MessageBox.Show(_mainForm,
-			  "将要对" + test + "个文档进行信息写入，可能要花费较长的时间。是否要继续？", "检索文档信息",
+			  "将要对" + fileCount + "个文档进行信息写入，可能要花费较长的时间。是否要继续？", "检索文档信息",
       MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
      if (result == DialogResult.No)
      {

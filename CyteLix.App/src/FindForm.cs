@@ -97,8 +97,6 @@ namespace CyteLix.App
 				return;
 			}
 
-			ProjectManager pm=new ProjectManager();
-
 			int i=0;
 			int length=this._lvResult.Items.Count;
 			// The counter counts up from zero, so three rows show 0/3, 1/3, 2/3, 3/3. An empty
@@ -144,8 +142,6 @@ namespace CyteLix.App
 			{
 				return;
 			}
-
-			ProjectManager pm=new ProjectManager();
 
 			int i=0;
 			int length=this._lvResult.SelectedItems.Count;

@@ -64,8 +64,7 @@ namespace CyteLix.Objects
         {
             get
             {
-                string guid = Tables[FileDescriptorTable.TABLE_NAME].Rows[0][FileDescriptorTable.GUID_FIELD].ToString();
-                return guid;
+                return Tables[FileDescriptorTable.TABLE_NAME].Rows[0][FileDescriptorTable.GUID_FIELD].ToString();
             }
             set
             {
