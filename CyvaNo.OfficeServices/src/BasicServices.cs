@@ -96,7 +96,7 @@ namespace CyvaNo.OfficeServices
 		{
 			// Returns null when Excel cannot be started; the exception is kept in the last error
 			// rather than thrown.
-			Excel._Application _xlApp=null;
+			Excel._Application xlApp=null;
 			try
 			{
 				// In current Excel Interop namespace.Excel._Application's
@@ -104,7 +104,7 @@ namespace CyvaNo.OfficeServices
 				// we could assign the _Application object with a 
 				// ApplicationClass desendant object.That action will create a Excel Dynamic-link
 				// Instance on the Process stack
-                _xlApp=new Excel.ApplicationClass();
+                xlApp=new Excel.ApplicationClass();
 			}
 			catch(Exception e)
 			{
@@ -116,7 +116,7 @@ namespace CyvaNo.OfficeServices
 				_lastError.FromExcetion(e);
 			}
 
-			return _xlApp;
+			return xlApp;
 		}
 		/// <summary>
 		/// 释放COM 对象

@@ -19,12 +19,12 @@ namespace CyvaNo.OfficeServices
 		}
 		public Word._Application CreateInstance()
 		{
-			Word._Application _app=null;
+			Word._Application app=null;
 			try
 			{
 				// Returns null when Word cannot be started, with the reason kept in the last
 				// error.
-				_app=new Word.ApplicationClass ();
+				app=new Word.ApplicationClass ();
 			}
 			catch(Exception e)
 			{
@@ -32,7 +32,7 @@ namespace CyvaNo.OfficeServices
 				_lastError.FromExcetion (e);
 			}
 
-			return _app;
+			return app;
 		}
 		public Word._Document OpenDocument(Word._Application app,string fileName,bool readOnly)
 		{
