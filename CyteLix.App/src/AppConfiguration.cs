@@ -52,7 +52,7 @@ namespace CyteLix.App
 		public static string ReadSetting(NameValueCollection settings, string key,
 			string defaultValue) 
 		{
-			// Any failure reading or casting the value falls back to the default rather than
+			// Any failure reading the value falls back to the default rather than
 			// stopping startup.
 			try 
 			{
